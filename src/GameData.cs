@@ -1,6 +1,21 @@
 using System;
 using UnityEngine;
 
+public enum GameState {
+	GAMEMENU,
+	GAMEPLAY,
+	GAMESWITCHWEAPONS,
+	GAMESETTING,
+	GAMESHOP,
+	GAMESTORE,
+	GAMELEVEL,
+	GAMEOVER,
+}
+
+public enum GameMode {
+	DefaultMode,
+}
+
 public class GameData : MonoBehaviour
 {
 	void Start ()
@@ -61,7 +76,7 @@ public class GameData : MonoBehaviour
 	public static string buySuccess = "Buy success, Spend $ Coins.";
 	public static string greaterZero = "Please input greater than 0";
 	
-	public static GameMode curMode = GameMode.Level;
+	public static GameMode curMode = GameMode.DefaultMode;
 	public static string modeStr = "GameMode";
 	public static int levelSelected_DefaultMode = 1;
 	public static int level_DefaultMode2 = 1;

@@ -1,6 +1,25 @@
 using UnityEngine;
 using System;
 
+public enum CrossFireState {
+	None,
+	NO_CrossFire,
+	CrossFire,
+}
+
+public enum GUNS {
+	Juji1,
+	Juji2,
+	Juji3,
+	Juji4,
+	Juji5,
+	Jiqiang1,
+	Jiqiang2,
+	Grenades,
+	DESERTEAGLE,
+	NULL,
+}
+
 public class GameSniper : MonoBehaviour
 {
 	public static Transform player;
@@ -62,7 +81,7 @@ public class GameSniper : MonoBehaviour
 	//生命低于70时产生医疗箱
 	private void MakeMedical ()
 	{
-		if (GameData.gameState != GameState.GAME) {
+		if (GameData.gameState != GameState.GAMEPLAY) {
 			return;
 		}
 		if (makeMedicalTime == 0) {

@@ -35,7 +35,7 @@ public class GangsterManagerS : MonoBehaviour
 		GameData.shoothited = 0;
 		GangsterNew.gangsterPoints = null;
 		GangsterNew.hidePoints = null;
-		if (GameData.curMode == GameData.ModeDefault)
+		if (GameData.curMode == GameMode.DefaultMode)
 		{
 			curWave = 0;
 			GameData.gCountKilled_DefaultMode = 0;

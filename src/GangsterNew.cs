@@ -173,7 +173,7 @@ public class GangsterNew : MonoBehaviour {
 		
 		
 		int level = 0;
-		if( GameData.curMode == GameMode.Default ) {
+		if( GameData.curMode == GameMode.DefaultMode ) {
 			level = GameData.levelSelected_DefaultMode;
 		} else {
 			level = (int)GameData.terroristsIntelligent;
@@ -197,7 +197,7 @@ public class GangsterNew : MonoBehaviour {
 		hitPlayRandom = 0.3f + level*0.015f; if (hitPlayRandom > 0.8f) hitPlayRandom = 0.8f;
 		hitPlayRandom = Random.Range (0.45f, hitPlayRandom);
 		
-		if (GameData.curMode == GameMode.Default) {
+		if (GameData.curMode == GameMode.DefaultMode) {
 			rewardCoins = (int)(8.0f/defense);
 		} else {
 			rewardCoins = (int)(4.0f/defense);
@@ -208,13 +208,13 @@ public class GangsterNew : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (GameData.gameState != GameState.Gameing || Player.bGameOver) { 
+		if (GameData.gameState != GameState.GAMEPLAY || Player.bGameOver) { 
 			if (man) {
 				man.Stop ();
 			}
 			return;
 		}
-		if (gState == GangsterStateSNew.Idle && GameSniper.crossFireState == CrossFireState.Normal) {
+		if (gState == GangsterStateSNew.Idle && GameSniper.crossFireState == CrossFireState.NO_CrossFire) {
 			gState = GangsterStateSNew.Idle;
 		}		
 		
@@ -698,7 +698,7 @@ public class GangsterNew : MonoBehaviour {
 	public void ApplyDamage(bool bHitHead) { 
 		if (gState != GangsterStateSNew.Die) {
 			//如果是自己开枪不是出于战斗状态下，此时要修正
-			if (GameSniper.crossFireState == CrossFireState.Normal) {
+			if (GameSniper.crossFireState == CrossFireState.NO_CrossFire) {
 				GameSniper.crossFireState = CrossFireState.CrossFire;
 			}
 			

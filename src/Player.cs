@@ -181,7 +181,7 @@ public class Player : MonoBehaviour
 		
 	private void Update ()
 	{
-		if (GameData.gameState != GameData.GS_PLAY)
+		if (GameData.gameState != GameState.GAMEPLAY)
 		{
 			return;
 		}
