@@ -267,7 +267,7 @@ public static class Scene
 		s.defenseCount.label = Label ("DefenseInputLabel", s.defenseCount.gameObject);
 		s.defense = Label ("Defense", s.settingObj);
 		s.needCoins = Label ("NeedCoins", s.settingObj);
-		s.sensitivity = Slider ("SensitivitySlider", s.settingObj, s.gameObject, "OnSensitivity", 0.15f);
+		s.sensitivity = Slider ("SensitivitySlider", s.settingObj, s.gameObject, "OnSensitivity", 1);
 		s.sensitivityLabel = Label ("SensitivityLabel", s.settingObj);
 
 		s.shopObj = Obj ("ShopPanel", s.storeObj);

@@ -105,7 +105,7 @@ public class StoreSniperNew : MonoBehaviour
         else if ("SettingsBtn".Equals(btnname))
         {
             ShowStore(GameState.GAMESETTING);
-            sensitivity.sliderValue = ((int)((GameData.sensitivityValue - 0.03f) * 100)) * 0.01f;
+            sensitivity.sliderValue = ((int)((GameData.sensitivityValue - 0.03f) * 100 + 0.5f)) / 100f;
             return;
         }
         else if ("WeaponsBtn".Equals(btnname))

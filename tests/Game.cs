@@ -60,6 +60,7 @@ public class Game
 		return shown;
 	}
 
+	public string Panels () { return Do ("show").Split ('\n') [1]; }
 	public static T Get<T> (string name) where T : Component { return GameObject.Find (name).GetComponent<T> (); }
 	public static string Text (string name) { return Get<UILabel> (name).text; }
 	public bool Called (string android) { return log.Contains ("Android: " + android); }
