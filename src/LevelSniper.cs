@@ -57,8 +57,8 @@ public class LevelSniper : MonoBehaviour
                 GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP3;
                 break;
         }
-        curPage = iPage = GameData.level_DefaultMode2 / 18;
-        curPos = GameData.level_DefaultMode2 % 18;
+        curPage = iPage = (GameData.level_DefaultMode2 - 1) / 18;
+        curPos = (GameData.level_DefaultMode2 - 1) % 18 + 1;
 
         GameData.levelSelected_DefaultMode = GameData.level_DefaultMode2;
         showLevels(curPage, curPos - 1);
