@@ -63,6 +63,7 @@ public class Game
 	public string Panels () { return Do ("show").Split ('\n') [1]; }
 	public static T Get<T> (string name) where T : Component { return GameObject.Find (name).GetComponent<T> (); }
 	public static string Text (string name) { return Get<UILabel> (name).text; }
+	public static bool Playing (string clip) { return Engine.Live ().SelectMany (x => x.GetComponents<AudioSource> ()).Any (a => a.isPlaying && a.clip.name.StartsWith (clip)); }
 	public bool Called (string android) { return log.Contains ("Android: " + android); }
 	public string[] Errors () { return log.Where (l => l.StartsWith ("Exception") || l.StartsWith ("Error")).ToArray (); }
 }
