@@ -39,10 +39,10 @@ public static class Commands
 			go?.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
 			break;
 		case "slide":
-			go.GetComponent<UISlider> ().sliderValue = Number (w [2]);
+			go?.GetComponent<UISlider> ().sliderValue = Number (w [2]);
 			break;
 		case "type":
-			go.GetComponent<UIInput> ().label.text = w.Length > 2 ? w [2] : "";
+			go?.GetComponent<UIInput> ().label.text = w.Length > 2 ? w [2] : "";
 			break;
 		case "key":
 			Input.SetKey (w [1], true);
