@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal static List<Object> destroyQueue = new List<Object> ();
 		internal static List<Pending> invokes = new List<Pending> ();
 		static bool loading;
+		static int frames;
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo> ();
 
 		internal class Pending
@@ -40,7 +41,7 @@ namespace UnityEngine
 			destroyQueue.Clear ();
 			MessengerInternal.eventTable.Clear ();
 			PreviewLabs.PlayerPrefs.Reload ();
-			Time.time = 0;
+			Time.time = frames = 0;
 			quit = false;
 			loading = true;
 			try {
@@ -69,7 +70,7 @@ namespace UnityEngine
 		public static void Frame ()
 		{
 			Time.deltaTime = step;
-			Time.time += step;
+			Time.time = ++frames * step;
 			foreach (MonoBehaviour mb in Behaviours ()) {
 				StartOnce (mb);
 			}

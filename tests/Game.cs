@@ -18,6 +18,12 @@ public class Game
 
 	public Game (bool behindCheck = false)
 	{
+		Start (behindCheck);
+	}
+
+	// A new run of the game on the same prefs folder.
+	public void Start (bool behindCheck = false)
+	{
 		if (initial == null) {
 			initial = typeof (GameData).Assembly.GetTypes ().SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				.Where (f => !f.IsLiteral && !f.IsInitOnly && !f.FieldType.IsSubclassOf (typeof (Delegate))).ToDictionary (f => f, f => f.GetValue (null));
