@@ -147,6 +147,7 @@ public class GangsterTests
 		Assert.Equal (GameState.GAMEPLAY, GameData.gameState);
 		g.Do ("wait 1.5");
 		Assert.Equal ("MISSION COMPLETE", Game.Text ("Result"));
+		Assert.True (Game.Playing ("nextLevel"));
 	}
 
 	[Fact]
@@ -156,7 +157,9 @@ public class GangsterTests
 		g.Do ("wait 4");
 		GangsterNew walker = Gangsters ().First (x => x.bTop);
 		walker.gIdle = IDLENew.walk_free1;
+		Vector3 from = walker.transform.position;
 		g.Do ("wait 0.5");
+		Assert.True (Vector3.Distance (from, walker.transform.position) > 0.5f);
 		Me ().SendMessage ("ApplyDamage", 1000f);
 		g.Do ("wait 0.1");
 		Vector3 at = walker.transform.position;

@@ -96,6 +96,17 @@ public class PlayTests
 		Assert.Equal ("GangstersDeath", target.tag);
 	}
 
+	[Theory]
+	[InlineData (5, 7)]
+	[InlineData (8, 4)]
+	public void HeldFireShootsAtTheGunsRate (int gun, int shots)
+	{
+		Game g = Play (gun);
+		GameData.gunBullets [gun] = 15;
+		g.Do ("press FireBtn", "wait 0.98", "release FireBtn");
+		Assert.Equal (15 - shots, GameData.gunBullets [gun]);
+	}
+
 	[Fact]
 	public void ShootingAMedkitHealsAndAWallShowsTheEffect ()
 	{
