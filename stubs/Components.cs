@@ -127,10 +127,9 @@ namespace UnityEngine
 	// Moves under gravity down to the ground at y = 0.
 	public class Rigidbody : Component
 	{
-		public float mass = 1;
 		public Vector3 velocity;
 
-		public void AddForce (Vector3 force) { velocity = velocity + force * (Time.fixedDeltaTime / mass); }
+		public void AddForce (Vector3 force) { velocity = velocity + force * Time.fixedDeltaTime; }
 
 		internal override void Tick (float dt)
 		{
@@ -147,11 +146,10 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public float duration = 0.1f;
 		float left;
 
 		public bool isPlaying { get { return left > 0; } }
-		public void Play () { left = duration; }
+		public void Play () { left = 0.1f; }
 		internal override void Tick (float dt) { left -= dt; }
 	}
 
@@ -246,7 +244,6 @@ namespace UnityEngine
 	{
 		public Rect pixelInset;
 		public Color color = Color.grey;
-		public Texture texture;
 
 		public bool HitTest (Vector3 screenPosition) { return pixelInset.Contains (screenPosition); }
 	}

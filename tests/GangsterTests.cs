@@ -73,10 +73,7 @@ public class GangsterTests
 	public void InTheCrossfireFightersShootAndReloadAndTheOthersHide ()
 	{
 		Game g = Play (5);
-		g.Do ("wait 4");
-		GangsterNew target = Gangster ();
-		Aim (target.transform.position + Vector3.up * 0.75f);
-		Fire (g);
+		WoundAGangster (g);
 		bool shot = false, reloaded = false;
 		for (int i = 0; i < 150; i++) {
 			g.Do ("wait 0.1");
@@ -92,10 +89,7 @@ public class GangsterTests
 	public void AFighterBehindAWallGoesLookingForThePlayer ()
 	{
 		Game g = Play (5);
-		g.Do ("wait 4");
-		GangsterNew target = Gangster ();
-		Aim (target.transform.position + Vector3.up * 0.75f);
-		Fire (g);
+		GangsterNew target = WoundAGangster (g);
 		target.gState = GangsterStateSNew.Fighting;
 		Vector3 between = (target.transform.position + Me ().transform.position) * 0.5f;
 		GameObject wall = new GameObject ("Wall");
@@ -117,7 +111,7 @@ public class GangsterTests
 		Fire (g);
 		Assert.Equal (coins + (int)(1.3f * r), GameData.coinCount);
 		Assert.Equal (GameData.coinCount, PreviewLabs.PlayerPrefs.GetInt ("coinCount"));
-		Assert.Equal ("GangstersDeath", head.tag);
+		Assert.Equal ("GangstersDeath", head.gameObject.tag);
 		Assert.True (head.animation.isPlaying);
 		g.Do ("wait 0.6");
 		GangsterNew body = Gangsters () [0];

@@ -23,6 +23,16 @@ public class PlayTests
 	public static void Fire (Game g) { g.Do ("press FireBtn", "wait 0.05", "release FireBtn"); }
 	public static GameObject Me () { return GameObject.Find ("_Player"); }
 	public static GangsterNew Gangster () { return GameObject.FindGameObjectsWithTag ("Gangsters").Select (x => x.GetComponent<GangsterNew> ()).First (x => !x.bTop); }
+	// The first hit on a gangster of the first wave, with a machine gun, at its body.
+	public static GangsterNew WoundAGangster (Game g)
+	{
+		g.Do ("wait 4");
+		GangsterNew target = Gangster ();
+		Aim (target.transform.position + Vector3.up * 0.75f);
+		Fire (g);
+		return target;
+	}
+
 	static Vector3 Arm () { return GameObject.Find ("Sniper").transform.localPosition; }
 
 	[Fact]
@@ -79,10 +89,7 @@ public class PlayTests
 	public void AHeadShotKillsAndABodyShotWounds ()
 	{
 		Game g = Play (5);
-		g.Do ("wait 4");
-		GangsterNew target = Gangster ();
-		Aim (target.transform.position + Vector3.up * 0.75f);
-		Fire (g);
+		GangsterNew target = WoundAGangster (g);
 		Assert.Equal (29, GameData.gunBullets [5]);
 		Assert.True (GameObject.Find ("FireEffect").GetComponent<ParticleSystem> ().isPlaying);
 		Assert.Equal (1, GameData.shoothited);
@@ -93,7 +100,7 @@ public class PlayTests
 		Aim (target.headobj.position);
 		Fire (g);
 		Assert.Equal (1, GameData.headshots);
-		Assert.Equal ("GangstersDeath", target.tag);
+		Assert.Equal ("GangstersDeath", target.gameObject.tag);
 	}
 
 	[Theory]
