@@ -196,7 +196,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> kv in map.Where (kv => kv.Key is Component && !(kv.Key is Transform)).ToList ()) {
 				for (Type t = kv.Key.GetType (); t != typeof (Component); t = t.BaseType) {
 					foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if ((f.IsPublic || f.IsDefined (typeof (SerializeField))) && !f.IsNotSerialized) {
+						if ((f.IsPublic || f.IsDefined (typeof (SerializeField))) && !f.IsDefined (typeof (NonSerializedAttribute))) {
 							f.SetValue (kv.Value, Remap (f.GetValue (kv.Key), map));
 						}
 					}
