@@ -57,7 +57,6 @@ namespace UnityEngine
 		public T GetComponent<T> () where T : Component { return owner.GetComponent<T> (); }
 		public T[] GetComponentsInChildren<T> () where T : Component { return owner.GetComponentsInChildren<T> (); }
 		public void SendMessage (string method) { owner.SendMessage (method); }
-		public void SendMessage (string method, object value) { owner.SendMessage (method, value); }
 		public void SendMessage (string method, SendMessageOptions options) { owner.SendMessage (method, options); }
 		public void SendMessage (string method, object value, SendMessageOptions options) { owner.SendMessage (method, value, options); }
 		public void BroadcastMessage (string method) { owner.BroadcastMessage (method); }

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static PlayTests;
 
-public class PlayTests2
+public class PlayActionTests
 {
 	[Fact]
 	public void ReloadRefillsTheMagazineFromASpareClip ()
