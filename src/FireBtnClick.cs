@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class FireBtnClick : MonoBehaviour {
 	
-	void OnPress(){
-		Player.bPressedFireBtn  =true;		
+	void OnPress(bool isPressed){
+		Player.bPressedFireBtn  =isPressed;		
 	}
 	
 	public void OnClick ()

@@ -424,7 +424,7 @@ public class GangsterNew : MonoBehaviour {
 			break;
 		case GangsterStateSNew.Hide:
 			if (gHide == HIDENew.None) {
-				gHide = (HIDENew)Random.Range( (int)HIDENew.stand_hideleft_rifle, (int)HIDENew.stand_hideright_rifle);
+				gHide = (HIDENew)Random.Range( (int)HIDENew.stand_hideleft_rifle, (int)HIDENew.stand_hideright_rifle + 1);
 			}
 			
 			PlayHide ();
@@ -690,7 +690,7 @@ public class GangsterNew : MonoBehaviour {
 	
 	void ReloadComplete() {
 		if (gState != GangsterStateSNew.Die) {
-			bulletsPerClip = 20f;
+			bulletsPerClip = gunType == GunTypeNew.AK47 ? 20f : 12f;
 			gState = GangsterStateSNew.Fighting;
 		}
 	}
@@ -703,6 +703,9 @@ public class GangsterNew : MonoBehaviour {
 			}
 			
 			if (gState != GangsterStateSNew.Fighting && Random.value > 0.5f) {
+				if (gState != GangsterStateSNew.Reload && gState != GangsterStateSNew.FindingPlayer) {
+					hasFightingGCount++;
+				}
 				gState = GangsterStateSNew.Fighting;
 			}
 			
@@ -737,7 +740,7 @@ public class GangsterNew : MonoBehaviour {
 			man.Stop ();
 			GameData.gCountKilled_DefaultMode++;
 			
-			if (gState == GangsterStateSNew.Fighting || gState == GangsterStateSNew.Reload) {
+			if (gState == GangsterStateSNew.Fighting || gState == GangsterStateSNew.Reload || gState == GangsterStateSNew.FindingPlayer) {
 				hasFightingGCount--;
 			} else if (gState == GangsterStateSNew.ReadyFight) {
 				hasReadyFightGCount--;

@@ -19,7 +19,7 @@ public class PlaySniperNew : MonoBehaviour
     public UISlicedSprite medicalSS;
     public UISlicedSprite clipSS;
     public UISlicedSprite gSS;
-    private float timeS;
+    private float timeS, clipTimeS;
     // Use this for initialization
     void Start()
     {
@@ -51,18 +51,18 @@ public class PlaySniperNew : MonoBehaviour
             backObj.gameObject.SetActiveRecursively(true);
         }
 
-        SSColor(medicalSS, GameData.medicalCount);
+        SSColor(medicalSS, GameData.medicalCount, ref timeS);
         if (GameData.curSelectedGun == 7)
         {
-            SSColor(gSS, GameData.gunsBulletsClip[GameData.curSelectedGun]);
+            SSColor(gSS, GameData.gunsBulletsClip[GameData.curSelectedGun], ref clipTimeS);
         }
         else
         {
-            SSColor(clipSS, GameData.gunsBulletsClip[GameData.curSelectedGun]);
+            SSColor(clipSS, GameData.gunsBulletsClip[GameData.curSelectedGun], ref clipTimeS);
         }
     }
     private float switchWTime;
-    public void SSColor(UISlicedSprite ss, int count)
+    public void SSColor(UISlicedSprite ss, int count, ref float timeS)
     {
         if (count <= 0)
         {

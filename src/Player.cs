@@ -338,7 +338,7 @@ public class Player : MonoBehaviour
 			sniper.SetActiveRecursively(false);
 			armGuiTextures0.enabled = false;
 			armGuiTextures1.enabled = false;
-			enableShoot = true;
+			enableShoot = !bReload;
 		}
 		else
 		{

@@ -194,7 +194,10 @@ public class WeaponSniperNew : MonoBehaviour
             if (count != 0)
             {
                 GameData.saveGunBulletsClip(curSelectedGun, GameData.gunsBulletsClip[curSelectedGun] + 10);
-                bulletCount[curSelectedGun % 3].text = "" + GameData.gunsBulletsClip[curSelectedGun] + "/X";
+                if (curSelectedGun / 3 == curPage)
+                {
+                    bulletCount[curSelectedGun % 3].text = "" + GameData.gunsBulletsClip[curSelectedGun] + "/X";
+                }
                 coins.text = "" + GameData.coinCount;
             }
         }

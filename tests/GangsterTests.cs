@@ -73,7 +73,7 @@ public class GangsterTests
 	public void InTheCrossfireFightersShootAndReloadAndTheOthersHide ()
 	{
 		Game g = Play (5);
-		WoundAGangster (g);
+		GangsterNew wounded = WoundAGangster (g);
 		bool shot = false, reloaded = false;
 		for (int i = 0; i < 150; i++) {
 			g.Do ("wait 0.1");
@@ -83,6 +83,10 @@ public class GangsterTests
 		Assert.True (shot && reloaded);
 		Assert.InRange (Player.lifeValue, 1, 99);
 		Assert.Contains (Gangsters (), x => x.gState == GangsterStateSNew.ReadyFight);
+		// Once the wounded one is dead, one gangster fights, within the limit of one.
+		HeadShot (g, wounded);
+		g.Do ("wait 1");
+		Assert.Single (Gangsters (), x => x.gState == GangsterStateSNew.Fighting || x.gState == GangsterStateSNew.Reload);
 	}
 
 	[Fact]
@@ -97,6 +101,13 @@ public class GangsterTests
 		wall.AddComponent<BoxCollider> ().size = new Vector3 (30, 10, 1);
 		g.Do ("wait 3");
 		Assert.Equal (GangsterStateSNew.FindingPlayer, target.gState);
+		// It holds the one fighter's place, and its death frees it (a frame on, the seed lets the
+		// hit find it still looking).
+		Object.Destroy (wall);
+		g.Do ("wait 0.02");
+		HeadShot (g, target);
+		g.Do ("wait 1");
+		Assert.Contains (Gangsters (), x => x.gState == GangsterStateSNew.Fighting);
 	}
 
 	[Fact]

@@ -15,6 +15,13 @@ public class PlayActionTests
 		g.Do ("wait 0.6", "click ReloadBtn", "wait 0.6");
 		Assert.Equal ("15/18", Game.Text ("GunClip"));
 		Assert.Equal (18, PreviewLabs.PlayerPrefs.GetInt ("Juji2"));
+		// Scoping in mid-reload does not let the gun fire before the reload ends.
+		Fire (g);
+		g.Do ("wait 0.6", "click ReloadBtn", "click SlightBtn");
+		Fire (g);
+		Assert.Equal (14, GameData.gunBullets [1]);
+		g.Do ("click SlightBtn", "wait 0.6");
+		Assert.Equal ("15/17", Game.Text ("GunClip"));
 		GameData.gunBullets [1] = 0;
 		GameData.gunsBulletsClip [1] = 0;
 		Fire (g);

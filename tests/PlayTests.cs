@@ -112,6 +112,12 @@ public class PlayTests
 		GameData.gunBullets [gun] = 15;
 		g.Do ("press FireBtn", "wait 0.98", "release FireBtn");
 		Assert.Equal (15 - shots, GameData.gunBullets [gun]);
+		// Released off the button, NGUI sends no click: the press ends all the same.
+		g.Do ("press FireBtn");
+		GameObject.Find ("FireBtn").SendMessage ("OnPress", false);
+		int left = GameData.gunBullets [gun];
+		g.Do ("wait 0.5");
+		Assert.Equal (left, GameData.gunBullets [gun]);
 	}
 
 	[Fact]
