@@ -52,7 +52,7 @@ public class PlaySniperNew : MonoBehaviour
         }
 
         SSColor(medicalSS, GameData.medicalCount, ref timeS);
-        if (GameData.curSelectedGun == 7)
+        if (GameData.curSelectedGun == (int)GUNS.Grenades)
         {
             SSColor(gSS, GameData.gunsBulletsClip[GameData.curSelectedGun], ref clipTimeS);
         }
@@ -103,7 +103,7 @@ public class PlaySniperNew : MonoBehaviour
         else if ("SlightBtn".Equals(btnname))
         {
             Player.bPressedSightBtn = true;
-            if (GameData.curSelectedGun <= 4)
+            if (GameData.curSelectedGun <= (int)GUNS.Juji5)
             {
                 if (Player.bSight)
                 {
@@ -182,17 +182,17 @@ public class PlaySniperNew : MonoBehaviour
 
                 hideObj.SetActiveRecursively(false);
                 nohideObj.SetActiveRecursively(true);
-                if (GameData.curSelectedGun <= 4)
+                if (GameData.curSelectedGun <= (int)GUNS.Juji5)
                 {
                     Messenger<int>.Broadcast("switchWeapon", GameData.curSelectedJiQiang);
                 }
-                else if (GameData.curSelectedGun >= 5 && GameData.curSelectedGun <= 6)
+                else if (GameData.curSelectedGun >= (int)GUNS.Jiqiang1 && GameData.curSelectedGun <= (int)GUNS.Jiqiang2)
                 {
-                    Messenger<int>.Broadcast("switchWeapon", 8);
+                    Messenger<int>.Broadcast("switchWeapon", (int)GUNS.DESERTEAGLE);
                 }
-                else if (GameData.curSelectedGun == 8)
+                else if (GameData.curSelectedGun == (int)GUNS.DESERTEAGLE)
                 {
-                    Messenger<int>.Broadcast("switchWeapon", 7);
+                    Messenger<int>.Broadcast("switchWeapon", (int)GUNS.Grenades);
                 }
                 else
                 {
@@ -240,16 +240,16 @@ public class PlaySniperNew : MonoBehaviour
         }
         else if ("GenageBtn".Equals(btnname))
         {
-            if (GameData.curSelectedGun != 7)
+            if (GameData.curSelectedGun != (int)GUNS.Grenades)
             {
-                Messenger<int>.Broadcast("switchWeapon", 7);
+                Messenger<int>.Broadcast("switchWeapon", (int)GUNS.Grenades);
             }
             else
             {
-                int count = ClickBuy(1, GameData.gunsBulletsPrice[7]);
+                int count = ClickBuy(1, GameData.gunsBulletsPrice[(int)GUNS.Grenades]);
                 if (count != 0)
                 {
-                    GameData.saveGunBulletsClip(7, GameData.gunsBulletsClip[7] + count);
+                    GameData.saveGunBulletsClip((int)GUNS.Grenades, GameData.gunsBulletsClip[(int)GUNS.Grenades] + count);
                     updatePlayData();
                 }
             }
@@ -257,7 +257,7 @@ public class PlaySniperNew : MonoBehaviour
     }
     public void updatePlayData()
     {
-        if (GameData.curSelectedGun == 7)
+        if (GameData.curSelectedGun == (int)GUNS.Grenades)
         {
             gunClip.text = "" + 0;
         }
@@ -269,7 +269,7 @@ public class PlaySniperNew : MonoBehaviour
         coinsCount.text = "" + GameData.coinCount;
         bloodValue.sliderValue = Player.lifeValue * 0.01f;
         bloodV.text = "" + Player.lifeValue + "/" + 100;
-        gCount.text = "" + (GameData.gunsBulletsClip[7] * GameData.gunsBulletsPerClip[7] + GameData.gunBullets[7]);
+        gCount.text = "" + (GameData.gunsBulletsClip[(int)GUNS.Grenades] * GameData.gunsBulletsPerClip[(int)GUNS.Grenades] + GameData.gunBullets[(int)GUNS.Grenades]);
     }
     public void ShowPlay()
     {

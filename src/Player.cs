@@ -321,7 +321,7 @@ public class Player : MonoBehaviour
 	
 	private	bool	isJuji()
 	{
-		return (GameData.curSelectedGun <= 4)?true:false;
+		return GameData.curSelectedGun <= (int)GUNS.Juji5;
 	}
 	
 	private void	switchSightOrNo()
@@ -399,10 +399,10 @@ public class Player : MonoBehaviour
 			}
 			else
 			{
-				// With no spare clips, this raises dryFire; only gun 8 also plays the empty
-				// animation.
+				// With no spare clips, this raises dryFire; only the Desert Eagle also plays the
+				// empty animation.
 				Messenger.Broadcast("dryFire");
-				if (GameData.curSelectedGun == 8)
+				if (GameData.curSelectedGun == (int)GUNS.DESERTEAGLE)
 				{
 					BroadcastMessage("shootEmpty", SendMessageOptions.DontRequireReceiver);
 				}
@@ -423,10 +423,10 @@ public class Player : MonoBehaviour
 		{
 			return;
 		}
-		// Fire rate: gun 8 waits 0.25 seconds between shots and the other guns wait
+		// Fire rate: the Desert Eagle waits 0.25 seconds between shots and the other guns wait
 		// ShootingInterval, 0.15 seconds.
 		float differenceTime = Time.time - beginShootTime;
-		if (GameData.curSelectedGun == 8)
+		if (GameData.curSelectedGun == (int)GUNS.DESERTEAGLE)
 		{
 			if (differenceTime >= 0.25f)
 			{
@@ -453,8 +453,8 @@ public class Player : MonoBehaviour
 		GameData.gunBullets[GameData.curSelectedGun]--;
 		
 		beginShootTime = Time.time;
-		// Gun 7 is the grenade: it uses no raycast and throws 1.4 seconds later.
-		if (GameData.curSelectedGun != 7)
+		// The grenade uses no raycast and throws 1.4 seconds later.
+		if (GameData.curSelectedGun != (int)GUNS.Grenades)
 		{
 			// The muzzle flash plays only when unscoped.
 			if (!bSight)

@@ -1,6 +1,6 @@
 /*
  * Plays the sniper arm's Animation clips and reports the end of a blocking clip upward with
- * setShoot(true). For gun 7, the grenade, reload, draw and shoot1 switch to a grenade sequence
+ * setShoot(true). For the grenade, reload, draw and shoot1 switch to a grenade sequence
  * instead. The pin pull runs first, the throw follows 1.2 seconds later, and the deploy plays 0.5
  * seconds after that. The deploy clears bShoot, so its end re-enables firing.
  */
@@ -43,7 +43,7 @@ public class SniperAnim : MonoBehaviour
 	{
 		// The grenade has no reload clip, but clearing bShoot still reports back on the next frame
 		// with nothing playing, so Player finishes the reload.
-		if (GameData.curSelectedGun == 7)
+		if (GameData.curSelectedGun == (int)GUNS.Grenades)
 		{
 			bShoot = false;
 			return;
@@ -54,7 +54,7 @@ public class SniperAnim : MonoBehaviour
 	
 	public void draw()
 	{
-		if (GameData.curSelectedGun == 7)
+		if (GameData.curSelectedGun == (int)GUNS.Grenades)
 		{
 			DeployBomb();
 			return;
@@ -65,7 +65,7 @@ public class SniperAnim : MonoBehaviour
 	
 	public void shoot1()
 	{
-		if (GameData.curSelectedGun == 7)
+		if (GameData.curSelectedGun == (int)GUNS.Grenades)
 		{
 			PullinBomb();
 			return;

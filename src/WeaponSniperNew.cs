@@ -40,7 +40,7 @@ public class WeaponSniperNew : MonoBehaviour
             obj.SetActiveRecursively(false);
         }
         curPageLable.text = "" + (curPage + 1);
-        if (GameData.curSelectedGun >= curPage * 3 && GameData.curSelectedGun <= (curPage * 3 + 2) && GameData.curSelectedGun <= 6)
+        if (GameData.curSelectedGun >= curPage * 3 && GameData.curSelectedGun <= (curPage * 3 + 2) && GameData.curSelectedGun <= (int)GUNS.Jiqiang2)
         {
             selectedKK.transform.position = weaponsObjs[GameData.curSelectedGun].transform.position;
             selectedKK.SetActiveRecursively(true);
@@ -53,7 +53,7 @@ public class WeaponSniperNew : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             int gunCount = curPage * 3 + i;
-            if (gunCount >= 7)
+            if (gunCount >= (int)GUNS.Grenades)
             {
                 bulletCount[i].gameObject.SetActiveRecursively(false);
                 locks[i].SetActiveRecursively(false);
@@ -177,7 +177,7 @@ public class WeaponSniperNew : MonoBehaviour
             if (GameData.gunBActivate[curSelectedGun])
             {
                 GameData.curSelectedGun = curSelectedGun;
-                if (GameData.curSelectedGun <= 4)
+                if (GameData.curSelectedGun <= (int)GUNS.Juji5)
                 {
                     GameData.saveCurSelectedAwp(GameData.curSelectedGun);
                 }
