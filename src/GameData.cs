@@ -277,29 +277,26 @@ public class GameData : MonoBehaviour
 	{
 		//gunsBulletsClip
 		for (int i = 0; i < gunsBulletsClip.Length; i++) {
-			int index = i;
-			if (!PreviewLabs.PlayerPrefs.HasKey (guns [index])) {
-				PreviewLabs.PlayerPrefs.SetInt (guns [index], gunsBulletsClip [index]);
+			if (!PreviewLabs.PlayerPrefs.HasKey (guns [i])) {
+				PreviewLabs.PlayerPrefs.SetInt (guns [i], gunsBulletsClip [i]);
 			} else {
-				gunsBulletsClip [index] = PreviewLabs.PlayerPrefs.GetInt (guns [index]);
+				gunsBulletsClip [i] = PreviewLabs.PlayerPrefs.GetInt (guns [i]);
 			}
 		}
 		//gunsBulletsPerClip
 		for (int i = 0; i < gunBullets.Length; i++) {
-			int index = i;
-			if (!PreviewLabs.PlayerPrefs.HasKey (guns [index] + "G")) {
-				PreviewLabs.PlayerPrefs.SetInt (guns [index] + "G", gunBullets [index]);
+			if (!PreviewLabs.PlayerPrefs.HasKey (guns [i] + "G")) {
+				PreviewLabs.PlayerPrefs.SetInt (guns [i] + "G", gunBullets [i]);
 			} else {
-				gunBullets [index] = PreviewLabs.PlayerPrefs.GetInt (guns [index] + "G");
+				gunBullets [i] = PreviewLabs.PlayerPrefs.GetInt (guns [i] + "G");
 			}
 		}
 		//gunBActivate
 		for (int i = 0; i < gunBActivate.Length; i++) {
-			int index = i;
-			if (!PreviewLabs.PlayerPrefs.HasKey (guns [index] + "A")) {
-				PreviewLabs.PlayerPrefs.SetBool (guns [index] + "A", gunBActivate [index]);
+			if (!PreviewLabs.PlayerPrefs.HasKey (guns [i] + "A")) {
+				PreviewLabs.PlayerPrefs.SetBool (guns [i] + "A", gunBActivate [i]);
 			} else {
-				gunBActivate [index] = PreviewLabs.PlayerPrefs.GetBool (guns [index] + "A");
+				gunBActivate [i] = PreviewLabs.PlayerPrefs.GetBool (guns [i] + "A");
 			}	
 		}
 		//coinCount

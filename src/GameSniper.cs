@@ -57,11 +57,11 @@ public class GameSniper : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (!(bool)playerController) {
+		if (!playerController) {
 			playerController = GameObject.Find ("PlayerController").transform;
 			playerController.rotation = playerControllerRotation;
 		}
-		if (!(bool)player) {
+		if (!player) {
 			player = GameObject.Find ("_Player").transform;
 			transform.position = Camera.mainCamera.transform.position;
 		}
@@ -135,11 +135,10 @@ public class GameSniper : MonoBehaviour
 		}
 		GameObject go = GameObject.Find ("_Player");
 		playerController = GameObject.Find ("PlayerController").transform;
-		Transform trans = playerController.transform;
 		Vector3 pos = playerController.eulerAngles;
 		FingerEvent.xRotateValue = 0;
 		FingerEvent.yRotateValue = 0;
-		trans.eulerAngles = pos;
+		playerController.eulerAngles = pos;
 		GameObject particleGO = Instantiate (weapons [index], player.position, player.rotation) as GameObject;
 		particleGO.name = "_Player";
 		player = particleGO.transform;

@@ -131,7 +131,7 @@ public class GangsterManagerS : MonoBehaviour
 		{	
 			int index = Random.Range(0, tmpPosition.Count);
 			GameObject objPos = (GameObject)tmpPosition[index];
-			GameObject goOne = (GameObject)(Instantiate(gangster, objPos.transform.position, Quaternion.identity));
+			Instantiate(gangster, objPos.transform.position, Quaternion.identity);
 			tmpPosition.Remove(objPos);
 		}
 		

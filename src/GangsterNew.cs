@@ -677,7 +677,7 @@ public class GangsterNew : MonoBehaviour {
 		}
 		Vector3 targetPos = towardPlayer.position;
 		RaycastHit hit;
-		if ( Physics.Linecast(headobj.position, targetPos, out hit,(int)layerMask) ) {
+		if ( Physics.Linecast(headobj.position, targetPos, out hit,layerMask) ) {
 			if (hit.collider.gameObject.name != "_Player") {
 				if (!bTop) {
 					gState = GangsterStateSNew.FindingPlayer;

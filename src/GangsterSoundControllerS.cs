@@ -38,8 +38,7 @@ public class GangsterSoundControllerS : MonoBehaviour {
 	private float boltpullVolume = 1.0f;   
 	// Use this for initialization
 	void Start () {
-		GameSoundController myGSc;
-		myGSc = GameObject.Find("GameSniper").GetComponent<GameSoundController>();
+		GameSoundController myGSc = GameObject.Find("GameSniper").GetComponent<GameSoundController>();
 		
 		dieClips 		= myGSc.dieClips;
 

@@ -461,8 +461,7 @@ public class Player : MonoBehaviour
 			{
 				if(!shootPos)
 				{
-					GameObject	tmpO = GameObject.Find("shootPos");
-					shootPos = tmpO.transform;
+					shootPos = GameObject.Find("shootPos").transform;
 				}	
 				gameSniper.PlayFireEffect(shootPos);
 			}
