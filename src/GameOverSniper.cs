@@ -35,24 +35,23 @@ public class GameOverSniper : MonoBehaviour {
 		if(bwin)
 		{
 			result.text = "MISSION COMPLETE";
-			int starts;
-			starts =0;
+			int starCount = 0;
 			Debug.Log(GameData.shoothited);
 			Debug.Log(GameData.shootCount);
 			float rate = ((float)GameData.shoothited) /(GameData.shootCount);
 			Debug.Log(rate);
-			if(rate>0.85f){starts =3;}
+			if(rate>0.85f){starCount =3;}
 			else if(rate<=0.85f&&rate>0.65f)
-				{starts =2;}
+				{starCount =2;}
 			else if(rate<=0.65f&&rate>=0.45f)
-				{starts =1;}
-			else {starts =0;}
-			GameData.saveStars(GameData.levelSelected_DefaultMode,starts);//保存当前级别星星数
+				{starCount =1;}
+			else {starCount =0;}
+			GameData.saveStars(GameData.levelSelected_DefaultMode,starCount);//保存当前级别星星数
 			
 			for(int i=0;i<3;i++)
 			{
 				stars[i].gameObject.SetActiveRecursively(true);
-				if(i<starts)
+				if(i<starCount)
 					stars[i].sprite = stars[i].atlas.GetSprite("Level_Star");
 				else
 					stars[i].sprite = stars[i].atlas.GetSprite("Level_UnStar");

@@ -129,8 +129,8 @@ public class GameSniper : MonoBehaviour
 	public void switchWeapon (int index)
 	{
 		bswitchW = true;
-		GUNS ing = (GUNS)index;
-		if (ing != GUNS.NULL) {
+		GUNS gun = (GUNS)index;
+		if (gun != GUNS.NULL) {
 			GameData.curSelectedGun = index;
 		}
 		GameObject go = GameObject.Find ("_Player");
@@ -139,13 +139,13 @@ public class GameSniper : MonoBehaviour
 		FingerEvent.xRotateValue = 0;
 		FingerEvent.yRotateValue = 0;
 		playerController.eulerAngles = pos;
-		GameObject particleGO = Instantiate (weapons [index], player.position, player.rotation) as GameObject;
-		particleGO.name = "_Player";
-		player = particleGO.transform;
+		GameObject newPlayer = Instantiate (weapons [index], player.position, player.rotation) as GameObject;
+		newPlayer.name = "_Player";
+		player = newPlayer.transform;
 		playerControllerRotation = playerController.rotation;
 		Destroy (go.gameObject);
-		if (ing != GUNS.NULL) {
-			particleGO.BroadcastMessage ("initPlay");
+		if (gun != GUNS.NULL) {
+			newPlayer.BroadcastMessage ("initPlay");
 		}
 
 		#region 保证至少有一弹能用

@@ -101,7 +101,7 @@ public class GangsterNew : MonoBehaviour {
 	public HIDENew gHide = HIDENew.None;
 	RELOADNew gReload = RELOADNew.None;
 	public FINDINGPLAYERNew gFindingPlayer = FINDINGPLAYERNew.None;
-	float TIMELONG = 10.5f;
+	float duration = 10.5f;
 	float shootTimeInterval = 10f;
 	float bulletsPerClip = 20f; // Initialize the clipsize
         //用作枪支类型区分
@@ -109,7 +109,7 @@ public class GangsterNew : MonoBehaviour {
 	public GameObject ak47Obj;
 	public GameObject m4a1Obj;
 	public GameObject bfObj;
-	NavMeshAgent man;
+	NavMeshAgent agent;
 
 	private Transform moveTarget = null;
 	private Transform hideTarget = null;
@@ -119,7 +119,7 @@ public class GangsterNew : MonoBehaviour {
 	int rewardCoins = 0;
         //playerObj用作检索定位GameObject名称=_Player的玩家,(其目的是枪手可以直接瞄准玩家开枪不是盲射)
 	private static GameObject playerObj = null;
-        private float starTime = 0f, beginShootTime = 0f;
+        private float startTime = 0f, beginShootTime = 0f;
         //fightingGCount 对战GameObject最大数量
 	public static int fightingGCount = 1;
 	private static int hasFightingGCount = 0;
@@ -137,7 +137,7 @@ public class GangsterNew : MonoBehaviour {
 	private string prePlayAnimName = string.Empty;
 	public Transform headobj;
 	public LayerMask layerMask;
-	void setGunProperty2() {
+	void setGunProperty() {
 		if (gunType == GunTypeNew.AK47) {
 			shootTimeInterval = Random.Range (0.25f, 0.8f);
 		} else {
@@ -167,7 +167,7 @@ public class GangsterNew : MonoBehaviour {
 			hidePoints = GameObject.FindGameObjectsWithTag ("GangstersHidePoint"+GameData.curMap);
 		}
 		
-		man = GetComponent<NavMeshAgent> ();
+		agent = GetComponent<NavMeshAgent> ();
 		
 		BfTexture ();
 		
@@ -203,14 +203,14 @@ public class GangsterNew : MonoBehaviour {
 			rewardCoins = (int)(4.0f/defense);
 		}
 		
-		setGunProperty2 ();
+		setGunProperty ();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		if (GameData.gameState != GameState.GAMEPLAY || Player.bGameOver) { 
-			if (man) {
-				man.Stop ();
+			if (agent) {
+				agent.Stop ();
 			}
 			return;
 		}
@@ -269,21 +269,21 @@ public class GangsterNew : MonoBehaviour {
 			playerObj = GameObject.Find("_Player");
 		}
 		
-		if( starTime == 0 ) {
-			starTime = Time.time;
-			TIMELONG = Random.Range (3.0f, 5.0f);
+		if( startTime == 0 ) {
+			startTime = Time.time;
+			duration = Random.Range (3.0f, 5.0f);
 		}
-		if( Time.time - starTime >= TIMELONG ) {
+		if( Time.time - startTime >= duration ) {
 			moveTarget = null;
-			starTime = 0;
+			startTime = 0;
 		}
 		
 		switch (gFindingPlayer) {
 		case FINDINGPLAYERNew.run_free:
 			if (moveTarget) {
-				man.SetDestination (moveTarget.position);
+				agent.SetDestination (moveTarget.position);
 			}
-			man.speed = 3.5f;
+			agent.speed = 3.5f;
 			if (FindPlayer ()) {
 				gState = GangsterStateSNew.Fighting;
 				gFighting = FIGHTINGNew.None;
@@ -299,16 +299,16 @@ public class GangsterNew : MonoBehaviour {
 			if (!hideTarget) {
 				hideTarget = hidePoints [Random.Range (0, hidePoints.Length)].transform;
 			}
-			man.SetDestination (hideTarget.position);
-			man.speed = 3.5f;
-			if (Vector3.Distance (transform.position, man.destination) < 1.0f && !TowardPlayer2 ()) {
+			agent.SetDestination (hideTarget.position);
+			agent.speed = 3.5f;
+			if (Vector3.Distance (transform.position, agent.destination) < 1.0f && !TowardPlayer2 ()) {
 				gState = GangsterStateSNew.ReadyFight;
 			}
 		}
 	}
 	
 	void DoReadyFightAi() {
-		man.Stop ();
+		agent.Stop ();
 	}
 	
 	void DoFightingAi() {
@@ -317,52 +317,52 @@ public class GangsterNew : MonoBehaviour {
 		case FIGHTINGNew.run_ShootFront:
 		case FIGHTINGNew.run_free1:
 		case FIGHTINGNew.run_free2:
-			man.SetDestination (moveTarget.position);
+			agent.SetDestination (moveTarget.position);
 			if (gFighting == FIGHTINGNew.walk_ShootFront) {
-				man.speed = 1.8f;
+				agent.speed = 1.8f;
 			} else {
-				man.speed = 3.5f;
+				agent.speed = 3.5f;
 			}
-			if (Distance2Pos (transform.position, man.destination) < 1) {
+			if (Distance2Pos (transform.position, agent.destination) < 1) {
 				gFighting = (FIGHTINGNew)Random.Range( (int)FIGHTINGNew.crouch_ShootFront, (int)FIGHTINGNew.walk_ShootUp);
 				moveTarget = null;
-				starTime = Time.time;
-				TIMELONG = Random.Range (5.1f, 10.1f);								
+				startTime = Time.time;
+				duration = Random.Range (5.1f, 10.1f);								
 			}
 			
-			setGunProperty2();
+			setGunProperty();
 			break;
 		case FIGHTINGNew.walk_ShootUp:
 		case FIGHTINGNew.run_ShootUp:
 		case FIGHTINGNew.run_free3:
 		case FIGHTINGNew.run_free:
-			man.SetDestination (moveTarget.position);
+			agent.SetDestination (moveTarget.position);
 			if (gFighting == FIGHTINGNew.walk_ShootUp) {
-				man.speed = 1.8f;
+				agent.speed = 1.8f;
 			} else {
-				man.speed = 3.5f;
+				agent.speed = 3.5f;
 			}
-			if (Distance2Pos (transform.position, man.destination) < 1) {
+			if (Distance2Pos (transform.position, agent.destination) < 1) {
 				gFighting = (FIGHTINGNew)Random.Range( (int)FIGHTINGNew.run_free2, (int)FIGHTINGNew.run_free);
 				moveTarget = null;
-				starTime = Time.time;
-				TIMELONG = Random.Range (5.1f, 10.1f);												
+				startTime = Time.time;
+				duration = Random.Range (5.1f, 10.1f);												
 			}
 			
-			setGunProperty2();
+			setGunProperty();
 			break;
 		default:
-			man.Stop ();
-			if( starTime == 0 ) {
-				starTime = Time.time;
-				TIMELONG = Random.Range (5.5f, 10.5f);
+			agent.Stop ();
+			if( startTime == 0 ) {
+				startTime = Time.time;
+				duration = Random.Range (5.5f, 10.5f);
 			}
-			if( Time.time - starTime >= TIMELONG ) {
+			if( Time.time - startTime >= duration ) {
 				gFighting = FIGHTINGNew.None;
-				starTime = 0;
+				startTime = 0;
 			}
 			
-			setGunProperty2();
+			setGunProperty();
 			break;
 		}
 		
@@ -376,27 +376,27 @@ public class GangsterNew : MonoBehaviour {
 		switch (gIdle) {
 		case IDLENew.walk_free1:
 		case IDLENew.walk_free2:
-			man.SetDestination (moveTarget.position);
+			agent.SetDestination (moveTarget.position);
 			
-			man.speed = 1.8f;
-			if (Distance2Pos (transform.position, man.destination) < 1) {
+			agent.speed = 1.8f;
+			if (Distance2Pos (transform.position, agent.destination) < 1) {
 				gIdle = (IDLENew)Random.Range( (int)IDLENew.stand_down, (int)IDLENew.walk_free2);
 				moveTarget = null;
 				
-				starTime = Time.time;
-				TIMELONG = Random.Range (2.0f, 5.1f);
+				startTime = Time.time;
+				duration = Random.Range (2.0f, 5.1f);
 			}
 			break;
 		default:
-			man.Stop ();
+			agent.Stop ();
 			
-			if( starTime == 0 ) {
-				starTime = Time.time;
-				TIMELONG = Random.Range (5.5f, 10.5f);
+			if( startTime == 0 ) {
+				startTime = Time.time;
+				duration = Random.Range (5.5f, 10.5f);
 			}
-			if( Time.time - starTime >= TIMELONG ) {
+			if( Time.time - startTime >= duration ) {
 				gIdle = IDLENew.None;
-				starTime = 0;
+				startTime = 0;
 			}
 			break;
 		}
@@ -477,7 +477,7 @@ public class GangsterNew : MonoBehaviour {
 		case GangsterStateSNew.Die:
 			if (gDie == DIENew.None) {
 				gDie = (DIENew)Random.Range( (int)DIENew.die_big_shot, (int)DIENew.die_forword + 1);
-				PlayDie2();
+				PlayDie();
 			}
 			break;
 		case GangsterStateSNew.FindingPlayer:
@@ -529,7 +529,7 @@ public class GangsterNew : MonoBehaviour {
 			SendMessage ("playAnimByName", string.Empty + gReload, SendMessageOptions.DontRequireReceiver);
 		}
 	}
-	private void PlayDie2() {
+	private void PlayDie() {
 		if( prePlayAnimName.Equals(string.Empty + gDie) ) {
 			return; 
 		}
@@ -737,7 +737,7 @@ public class GangsterNew : MonoBehaviour {
 			Messenger.Broadcast("MoneyTakeSound");
 			GameData.saveCoinCount(GameData.coinCount+rewardCoins);
 			this.gameObject.tag = "GangstersDeath";
-			man.Stop ();
+			agent.Stop ();
 			GameData.gCountKilled_DefaultMode++;
 			
 			if (gState == GangsterStateSNew.Fighting || gState == GangsterStateSNew.Reload || gState == GangsterStateSNew.FindingPlayer) {

@@ -94,12 +94,12 @@ public class LevelSniper : MonoBehaviour
             {
                 stars[i].SetActiveRecursively(true);
                 levelsNum[i].gameObject.SetActiveRecursively(true);
-                UISprite[] sss = stars[i].GetComponentsInChildren<UISprite>();
+                UISprite[] starSprites = stars[i].GetComponentsInChildren<UISprite>();
                 int starCount = GameData.getStars(iPage * 18 + i + 1);
                 int si = 0;
                 if (i < pos)
                 {
-                    foreach (UISprite obj in sss)
+                    foreach (UISprite obj in starSprites)
                     {
                         if (si < starCount)
                         {

@@ -302,13 +302,13 @@ public class PlaySniperNew : MonoBehaviour
         }
         else
         {
-            int bmCount = GameData.coinCount / price;
+            int affordableCount = GameData.coinCount / price;
 
-            if (bmCount > 0)
+            if (affordableCount > 0)
             {
-                GameData.saveCoinCount(GameData.coinCount - bmCount * price);
-                Messenger<string>.Broadcast("showKillEnemyMsg", "+" + bmCount + "/-" + (bmCount * price) + " coins");
-                return bmCount;
+                GameData.saveCoinCount(GameData.coinCount - affordableCount * price);
+                Messenger<string>.Broadcast("showKillEnemyMsg", "+" + affordableCount + "/-" + (affordableCount * price) + " coins");
+                return affordableCount;
             }
 
             Messenger<string>.Broadcast("showMsg", GameData.noCoins);

@@ -236,7 +236,7 @@ public class Player : MonoBehaviour
 			else
 			{
 				moveSpeed = 0f;
-				huiFuMoveGuns();
+				restoreMoveGuns();
 			}
 		}
 		else
@@ -297,7 +297,7 @@ public class Player : MonoBehaviour
 		else
 		{
 			moveSpeed = 0f;
-			huiFuMoveGuns();
+			restoreMoveGuns();
 		}		
 	}
 	
@@ -373,19 +373,19 @@ public class Player : MonoBehaviour
 	
 	/// <summary>
 	/// Returns true when a reload started or the gun dry-fired, which tells shoot to skip this
-	/// frame, and false when nothing happened. qz forces a reload with bullets left; without it, a
-	/// reload happens only on an empty magazine.
+	/// frame, and false when nothing happened. With force, a reload starts with bullets left; without
+	/// it, a reload happens only on an empty magazine.
 	/// </summary>
-	private bool	ReloadGun(bool qz)
+	private bool	ReloadGun(bool force)
 	{
 		if (bReload)
 		{
 			return false;
 		}
-		if (qz || GameData.gunBullets[GameData.curSelectedGun] == 0)
+		if (force || GameData.gunBullets[GameData.curSelectedGun] == 0)
 		{
 			// A manual reload of a full magazine does nothing.
-			if (qz && GameData.gunBullets[GameData.curSelectedGun] == GameData.gunsBulletsPerClip[GameData.curSelectedGun])
+			if (force && GameData.gunBullets[GameData.curSelectedGun] == GameData.gunsBulletsPerClip[GameData.curSelectedGun])
 			{
 				return false;
 			}
@@ -580,7 +580,7 @@ public class Player : MonoBehaviour
 		}
 	}
 	
-	private void	huiFuMoveGuns()
+	private void	restoreMoveGuns()
 	{
 		// Undoes the whole bob offset in one step, so the gun returns to rest.
 		if (moveArmDistance == 0)
@@ -609,11 +609,11 @@ public class Player : MonoBehaviour
 	
 	private void	ThrowBomb()
 	{
-		GameObject	prefabO = (GameObject)(Instantiate(bomb, shootPos.transform.position, Quaternion.identity));
+		GameObject	grenade = (GameObject)(Instantiate(bomb, shootPos.transform.position, Quaternion.identity));
 		
 		// The grenade is pushed with a force of 2500 along the player controller's forward
 		// direction.
-		prefabO.rigidbody.AddForce(GameSniper.playerController.forward * 2500);
+		grenade.rigidbody.AddForce(GameSniper.playerController.forward * 2500);
 	}
 	
 	private void SpeedUp()

@@ -52,18 +52,18 @@ public class WeaponSniperNew : MonoBehaviour
 
         for (int i = 0; i < 3; i++)
         {
-            int gunCount = curPage * 3 + i;
-            if (gunCount >= (int)GUNS.Grenades)
+            int gunIndex = curPage * 3 + i;
+            if (gunIndex >= (int)GUNS.Grenades)
             {
                 bulletCount[i].gameObject.SetActiveRecursively(false);
                 locks[i].SetActiveRecursively(false);
             }
             else
             {
-                if (GameData.gunBActivate[gunCount])
+                if (GameData.gunBActivate[gunIndex])
                 {
                     bulletCount[i].gameObject.SetActiveRecursively(true);
-                    bulletCount[i].text = "" + GameData.gunsBulletsClip[gunCount] + "/X";
+                    bulletCount[i].text = "" + GameData.gunsBulletsClip[gunIndex] + "/X";
                     locks[i].SetActiveRecursively(false);
                 }
                 else
