@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class GangsterAnimNew : MonoBehaviour
 {
-    string preAimName = null;
+    string preAnimName = null;
     bool bReload = false;
-    bool bTest = false;
+    bool bCheckPlaying = false;
     void Start()
     {
         animation.Stop();
@@ -27,22 +27,22 @@ public class GangsterAnimNew : MonoBehaviour
             animation.Stop();
             return;
         }
-        if (bTest)
+        if (bCheckPlaying)
         {
             if (!animation.isPlaying)
             {
-                animation.CrossFade(preAimName);
+                animation.CrossFade(preAnimName);
             }
             else
             {
-                bTest = false;
+                bCheckPlaying = false;
             }
         }
     }
 
     public void playAnimByName(string animName)
     {
-        preAimName = animName;
+        preAnimName = animName;
         if (animName.StartsWith("die") || animName.Contains("reload"))
         {
             animation[animName].wrapMode = WrapMode.Once;
@@ -51,12 +51,12 @@ public class GangsterAnimNew : MonoBehaviour
             {
                 bReload = true;
             }
-            bTest = false;
+            bCheckPlaying = false;
         }
         else
         {
             animation.CrossFade(animName);
-            bTest = true;
+            bCheckPlaying = true;
         }
 
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GangsterAnimS : MonoBehaviour
 {	
-	private string preAimName;
+	private string preAnimName;
 	private bool bReload;
 	
 	void Start ()

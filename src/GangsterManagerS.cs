@@ -112,13 +112,13 @@ public class GangsterManagerS : MonoBehaviour
 			return;
 		}
 		
-		int tCount = 0;
+		int topCount = 0;
 		if (objGangsterTopPoints!=null)
 		{
-			// The integer Range gives tCount from 0 to minCount - 1, and the rest of the wave
+			// The integer Range gives topCount from 0 to minCount - 1, and the rest of the wave
 			// stays on ground points.
-			tCount = Random.Range(0, minCount);
-			minCount -= tCount;
+			topCount = Random.Range(0, minCount);
+			minCount -= topCount;
 		}
 		ArrayList	tmpPosition = new ArrayList();
 		tmpPosition.Clear();
@@ -135,7 +135,7 @@ public class GangsterManagerS : MonoBehaviour
 			tmpPosition.Remove(objPos);
 		}
 		
-		if (tCount>0)
+		if (topCount>0)
 		{
 			tmpPosition = new ArrayList();
 			tmpPosition.Clear();
@@ -144,7 +144,7 @@ public class GangsterManagerS : MonoBehaviour
 				tmpPosition.Add(tmpO);
 			}
 			
-			for (int i=0; i<tCount; i++)
+			for (int i=0; i<topCount; i++)
 			{
 				// When the top points run out, the remaining top count is dropped; it is not moved
 				// to ground points.
